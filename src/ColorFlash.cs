@@ -1,0 +1,69 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Pulses the alpha of a sibling Text while isFlashing is set, or fades it once via alphatoZero and
+/// alphatoFull.
+/// </summary>
+public class ColorFlash : MonoBehaviour {
+
+
+	Color defaultColor = new Color(255f,233f,0f, 1f);
+	bool fading = false;
+
+	bool fadingOff = false;
+
+	public float timer = 0;
+
+	public bool isFlashing = false;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	void FixedUpdate () {
+		if(isFlashing)
+		{
+			timer += Time.deltaTime;
+
+			// Half-second fade out then half-second fade in at 3 alpha per second, then the timer
+			// resets so the cycle repeats each second.
+			if(timer <= 0.5f)
+			{
+				GetComponent<Text>().color = new Color(GetComponent<Text>().color.r,GetComponent<Text>().color.g,GetComponent<Text>().color.b,GetComponent<Text>().color.a-3f*Time.deltaTime);
+			}
+			if(timer > 0.5f)
+			{
+				GetComponent<Text>().color = new Color(GetComponent<Text>().color.r,GetComponent<Text>().color.g,GetComponent<Text>().color.b,GetComponent<Text>().color.a+3f*Time.deltaTime);
+			}
+			if(timer > 1f)
+			{
+				timer = 0f;
+			}
+		}
+	}
+	void Update()
+	{
+		if(fading)
+		{
+			// The step is 0.05 per rendered frame, so fade speed follows frame rate, and alpha is
+			// never clamped.
+			GetComponent<Text>().color = new Color(GetComponent<Text>().color.r,GetComponent<Text>().color.g,GetComponent<Text>().color.b,GetComponent<Text>().color.a-0.05f);
+		}
+		else if(fadingOff)
+		{
+			GetComponent<Text>().color = new Color(GetComponent<Text>().color.r,GetComponent<Text>().color.g,GetComponent<Text>().color.b,GetComponent<Text>().color.a+0.05f);
+		}
+	}
+	public void alphatoZero()
+	{
+		fadingOff = false;
+		fading = true;
+	}
+	public void alphatoFull()
+	{
+		fadingOff = true;
+		fading = false;
+	}
+}
