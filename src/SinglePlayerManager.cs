@@ -529,10 +529,19 @@ public class SinglePlayerManager : MonoBehaviour
                 }
                 else if (scoresText[9].text == "X")
                 {
+                    // A ninth-frame strike too: its bonus is finished by this ball, as before the
+                    // tenth frame.
+                    if (scoresText[8].text.Contains("X"))
+                    {
+                        scoresText2[8].text = (int.Parse(scoresText2[8].text) + num).ToString();
+                        scores[8] += num;
+                        cumaltiveScore += num;
+                    }
                     // After a tenth-frame strike, a non-strike bonus ball leaves pins for a second
-                    // bonus ball on the same rack.
+                    // bonus ball on the same rack; it is kept in slot 10 too.
                     if (num != 10)
                     {
+                        scores[roundNumber] = num;
                         cumaltiveScore += num;
                         roundTwo = true;
                         scoresText2[9].text = num.ToString();
