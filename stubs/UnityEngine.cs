@@ -298,7 +298,6 @@ namespace UnityEngine
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 		public override bool Equals(object other) => other is Vector3 v && this == v;
 		public override int GetHashCode() => (x, y, z).GetHashCode();
-		public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
 
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Math.Clamp(t, 0f, 1f);
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
@@ -501,10 +500,7 @@ namespace UnityEngine
 		}
 	}
 
-	public struct LayerMask
-	{
-		public int value;
-	}
+	public struct LayerMask { }
 
 	public class AnimationCurve { }
 
