@@ -28,14 +28,14 @@ public class ColorFlash : MonoBehaviour {
 			timer += Time.deltaTime;
 
 			// Half-second fade out then half-second fade in at 3 alpha per second, then the timer
-			// resets so the cycle repeats each second.
+			// resets so the cycle repeats each second; alpha stays between 0 and 1.
 			if(timer <= 0.5f)
 			{
-				GetComponent<Text>().color = new Color(GetComponent<Text>().color.r,GetComponent<Text>().color.g,GetComponent<Text>().color.b,GetComponent<Text>().color.a-3f*Time.deltaTime);
+				GetComponent<Text>().color = new Color(GetComponent<Text>().color.r,GetComponent<Text>().color.g,GetComponent<Text>().color.b,Mathf.Clamp01(GetComponent<Text>().color.a-3f*Time.deltaTime));
 			}
 			if(timer > 0.5f)
 			{
-				GetComponent<Text>().color = new Color(GetComponent<Text>().color.r,GetComponent<Text>().color.g,GetComponent<Text>().color.b,GetComponent<Text>().color.a+3f*Time.deltaTime);
+				GetComponent<Text>().color = new Color(GetComponent<Text>().color.r,GetComponent<Text>().color.g,GetComponent<Text>().color.b,Mathf.Clamp01(GetComponent<Text>().color.a+3f*Time.deltaTime));
 			}
 			if(timer > 1f)
 			{
@@ -47,13 +47,13 @@ public class ColorFlash : MonoBehaviour {
 	{
 		if(fading)
 		{
-			// The step is 0.05 per rendered frame, so fade speed follows frame rate, and alpha is
-			// never clamped.
-			GetComponent<Text>().color = new Color(GetComponent<Text>().color.r,GetComponent<Text>().color.g,GetComponent<Text>().color.b,GetComponent<Text>().color.a-0.05f);
+			// The step is 0.05 per rendered frame, so fade speed follows frame rate; alpha stays
+			// between 0 and 1.
+			GetComponent<Text>().color = new Color(GetComponent<Text>().color.r,GetComponent<Text>().color.g,GetComponent<Text>().color.b,Mathf.Clamp01(GetComponent<Text>().color.a-0.05f));
 		}
 		else if(fadingOff)
 		{
-			GetComponent<Text>().color = new Color(GetComponent<Text>().color.r,GetComponent<Text>().color.g,GetComponent<Text>().color.b,GetComponent<Text>().color.a+0.05f);
+			GetComponent<Text>().color = new Color(GetComponent<Text>().color.r,GetComponent<Text>().color.g,GetComponent<Text>().color.b,Mathf.Clamp01(GetComponent<Text>().color.a+0.05f));
 		}
 	}
 	public void alphatoZero()

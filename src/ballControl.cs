@@ -57,8 +57,8 @@ public class ballControl : MonoBehaviour {
 		// The camera follows the ball 55 units behind until the ball passes z 90.
 		if(transform.position.z<90)
 		Camera.main.transform.position=Vector3.Lerp(Camera.main.transform.position,new Vector3(Camera.main.transform.position.x,Camera.main.transform.position.y,transform.position.z -55f),2*Time.deltaTime);
-		//Input to get touch points
-		if(!manager.GetComponent<SinglePlayerManager>().finished)
+		//Input to get touch points, only before the throw
+		if(!manager.GetComponent<SinglePlayerManager>().finished && !moving)
 		{
 		if(Input.GetMouseButtonDown(0))
 		{

@@ -22,6 +22,15 @@ public class PartTests
 		Engine.Run(1);
 		Assert.True(ball.transform.position.z > -60);
 		Assert.True(scene.camera.transform.position.z > cameraZ + 10);
+
+		// A press or drag while the ball rolls, on the start strip too, changes neither its aim
+		// nor its place.
+		int samples = ball.touchPoints.Count;
+		float angle = ball.angleLeft;
+		scene.Drag(new Vector3(800, 300, 0), new Vector3(100, 600, 0), 10);
+		Assert.Equal(samples, ball.touchPoints.Count);
+		Assert.Equal(angle, ball.angleLeft);
+		Assert.InRange(ball.transform.position.x, -1, 1);
 	}
 
 	[Theory]
@@ -111,20 +120,24 @@ public class PartTests
 	{
 		Text text = scene.prompt.GetComponent<Text>();
 		Engine.Run(0.4f);
-		float low = text.color.a;
-		Assert.True(low < 0);
+		Assert.Equal(0, text.color.a);
 		Engine.Run(0.5f);
-		Assert.True(text.color.a > low + 1);
+		Assert.Equal(1, text.color.a);
+		// Many seconds later it still fades fully out each second.
+		Engine.Run(30);
+		float low = 1;
+		for (int i = 0; i < 60; i++, Engine.Frame())
+			low = System.Math.Min(low, text.color.a);
+		Assert.Equal(0, low);
 
 		scene.prompt.isFlashing = false;
-		float a = text.color.a;
 		scene.prompt.alphatoZero();
-		Engine.Frame();
-		Engine.Frame();
-		Assert.Equal(a - 0.1f, text.color.a, 3);
+		Engine.Run(2);
+		Assert.Equal(0, text.color.a);
+		// Seconds after it is gone, the reverse fade shows at once.
 		scene.prompt.alphatoFull();
 		Engine.Frame();
-		Assert.Equal(a - 0.05f, text.color.a, 3);
+		Assert.Equal(0.05f, text.color.a, 3);
 	}
 
 	[Theory]
