@@ -30,7 +30,7 @@ public class SinglePlayerManager : MonoBehaviour
     /// </summary>
     public int pinsMoveMode;
     public GameObject machine;
-    public UnityEngine.Vector3 ballOrigin;
+    public Vector3 ballOrigin;
     /// <summary>
     /// Filled by trigger enter and exit, so it holds the pins still inside the deck area; standing
     /// count is its size.
@@ -241,7 +241,7 @@ public class SinglePlayerManager : MonoBehaviour
         }
         activePins.Clear();
         // The new rack starts above the deck at y 14 and mode 3 lowers it toward y 10.
-        newPins = Instantiate(pinsObject, new Vector3(0, 14f, 117.55f), Quaternion.identity) as GameObject;
+        newPins = Instantiate(pinsObject, new Vector3(0, 14f, 117.55f), Quaternion.identity);
 
 
         pinsMoveMode = 3;
@@ -302,7 +302,7 @@ public class SinglePlayerManager : MonoBehaviour
     }
     public void createBall()
     {
-        GameObject Ball = Instantiate(ballPrefab, ballOrigin, Quaternion.Euler(0, 0, 0)) as GameObject;
+        Instantiate(ballPrefab, ballOrigin, Quaternion.Euler(0, 0, 0));
     }
     void OnTriggerEnter(Collider other)
     {
