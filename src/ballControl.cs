@@ -131,7 +131,7 @@ public class ballControl : MonoBehaviour {
 			
 				// Samples closer than 5 units to the previous one are skipped so slow drags do not
 				// flood the list.
-				if(Vector3.Distance(hit.point, touchPoints[touchPoints.Count-1]) > 05f)
+				if(Vector3.Distance(hit.point, touchPoints[touchPoints.Count-1]) > 5f)
 				{
 					touchPoints.Add(hit.point);
                     
