@@ -9,9 +9,9 @@ public class ColorFlash : MonoBehaviour {
 
 
 	Color defaultColor = new Color(255f,233f,0f, 1f);
-	bool fading = false;
+	bool fadingOut = false;
 
-	bool fadingOff = false;
+	bool fadingIn = false;
 
 	public float timer = 0;
 
@@ -45,25 +45,25 @@ public class ColorFlash : MonoBehaviour {
 	}
 	void Update()
 	{
-		if(fading)
+		if(fadingOut)
 		{
 			// The step is 0.05 per rendered frame, so fade speed follows frame rate; alpha stays
 			// between 0 and 1.
 			GetComponent<Text>().color = new Color(GetComponent<Text>().color.r,GetComponent<Text>().color.g,GetComponent<Text>().color.b,Mathf.Clamp01(GetComponent<Text>().color.a-0.05f));
 		}
-		else if(fadingOff)
+		else if(fadingIn)
 		{
 			GetComponent<Text>().color = new Color(GetComponent<Text>().color.r,GetComponent<Text>().color.g,GetComponent<Text>().color.b,Mathf.Clamp01(GetComponent<Text>().color.a+0.05f));
 		}
 	}
 	public void alphatoZero()
 	{
-		fadingOff = false;
-		fading = true;
+		fadingIn = false;
+		fadingOut = true;
 	}
 	public void alphatoFull()
 	{
-		fadingOff = true;
-		fading = false;
+		fadingIn = true;
+		fadingOut = false;
 	}
 }
