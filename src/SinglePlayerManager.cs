@@ -99,10 +99,10 @@ public class SinglePlayerManager : MonoBehaviour
 		// The strike banner grows toward full size while shown and shrinks fast afterwards,
 		// switching off only once scale reaches exactly zero.
 		if(strikeIsDisplaying)
-        strikeObject.transform.localScale = Vector3.Lerp(strikeObject.transform.localScale, new Vector3(1,1,1),2*Time.deltaTime);
+        strikeObject.transform.localScale = Vector3.Lerp(strikeObject.transform.localScale, Vector3.one,2*Time.deltaTime);
 		else
         {
-			strikeObject.transform.localScale = Vector3.Lerp(strikeObject.transform.localScale, new Vector3(0,0,0),8*Time.deltaTime);
+			strikeObject.transform.localScale = Vector3.Lerp(strikeObject.transform.localScale, Vector3.zero,8*Time.deltaTime);
 			if(strikeObject.transform.localScale== Vector3.zero)
 				strikeObject.SetActive(false);
         }
@@ -160,7 +160,7 @@ public class SinglePlayerManager : MonoBehaviour
                 highSoreText2.text = "TRY AGAIN";
             }
             menuObject.SetActive(true);
-            menuObject.GetComponent<RectTransform>().localScale = Vector3.Lerp(menuObject.GetComponent<RectTransform>().localScale, new Vector3(1, 1, 1), 4 * Time.deltaTime);
+            menuObject.GetComponent<RectTransform>().localScale = Vector3.Lerp(menuObject.GetComponent<RectTransform>().localScale, Vector3.one, 4 * Time.deltaTime);
             if (hasHighScore)
             {
 				if(!hasPlayedVictorySound)
@@ -176,7 +176,7 @@ public class SinglePlayerManager : MonoBehaviour
         {
             // The end menu is kept hidden and at zero scale so it can grow back when the game
             // ends.
-            menuObject.GetComponent<RectTransform>().localScale =  new Vector3(0, 0, 0);
+            menuObject.GetComponent<RectTransform>().localScale =  Vector3.zero;
             menuObject.SetActive(false);
         }
         highSoreText.text =  PlayerPrefs.GetInt("highScore").ToString();
@@ -302,7 +302,7 @@ public class SinglePlayerManager : MonoBehaviour
     }
     public void createBall()
     {
-        Instantiate(ballPrefab, ballOrigin, Quaternion.Euler(0, 0, 0));
+        Instantiate(ballPrefab, ballOrigin, Quaternion.identity);
     }
     void OnTriggerEnter(Collider other)
     {
